@@ -1,0 +1,456 @@
+using Standard;
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Microsoft.VisualC;
+namespace Standard {
+    [NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+    internal struct LessThanComparer {
+        [SpecialName]
+        public static unsafe void LessThan(LessThanComparer* left, LessThanComparer* right) {
+        }
+    }
+    [NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+    internal struct AssignmentHelper {
+        [SpecialName]
+        public static unsafe void Assign(AssignmentHelper* left, AssignmentHelper* right) {
+            Module1.adx(left, right);
+        }
+    }
+}
+[StructLayout(LayoutKind.Sequential, Size = 29), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record29 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 31), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record31 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 32), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record32 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 33), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record33 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 34), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record34 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 35), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record35 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 36), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record36A {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 37), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record37 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 38), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record38 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 39), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record39 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 40), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record40 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 41), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record41 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 42), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record42 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 43), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record43 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 19), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record19 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 46), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record46 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 49), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record49 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 53), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record53 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 54), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record54 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 57), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record57 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 65), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record65 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 90), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record90 {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 20), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record20A {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 28), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record28A {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 36), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record36B {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 20), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record20B {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 28), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record28B {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 36), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record36C {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 12), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Record12 {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 64), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct EHExceptionRecord {
+    private long _data;
+    [StructLayout(LayoutKind.Sequential, Size = 32), NativeCppClass, CLSCompliant(false), DebugInfoInPDB, MiscellaneousBits(65)]
+    public struct EHParameters {
+        private long _data;
+    }
+}
+[StructLayout(LayoutKind.Sequential, Size = 4), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Handle4A {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 4), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct HINSTANCE__ {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 4), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct Handle4C {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 128), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record128A {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 128), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record128B {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 128), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record128C {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 128), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record128D {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 128), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record128E {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 128), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record128F {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 128), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record128G {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 128), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record128H {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 80), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record80A {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 80), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record80B {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 80), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record80C {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 80), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record80D {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 80), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record80E {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 80), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record80F {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 80), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct Record80G {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct RE_Context {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 24), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct RE_Evaluation_IO {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 24), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct RE_Evaluation_Inputs {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct RE_Replaceable {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _Collvec {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 24), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _Ctypevec {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _Cvtvec {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 16), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _EXCEPTION_POINTERS {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 16), UnsafeValueType, NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _GUID {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 24), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _SECURITY_ATTRIBUTES {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 16), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct __type_info_node {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct __utMemFreeDestructor {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 48), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _iobuf {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 8), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _ldiv_t {
+    private int _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 40), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _memory_context {
+    private long _data;
+}
+[StructLayout(LayoutKind.Sequential, Size = 36), NativeCppClass, DebugInfoInPDB, MiscellaneousBits(65)]
+internal struct _s__CatchableType {
+    private int _data;
+}
+namespace Standard {
+    [NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+    internal struct ThreeWayComparer {
+        [SpecialName]
+        public static unsafe void Compare(ThreeWayComparer* left, ThreeWayComparer* right) {
+        }
+    }
+    [NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+    internal struct EqualityHelper {
+        [SpecialName]
+        public static unsafe void AreEqual(EqualityHelper* left, EqualityHelper* right) {
+        }
+    }
+    [NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+    internal struct SwapHelper {
+        [SpecialName]
+        public static unsafe void Swap(SwapHelper* left, SwapHelper* right) {
+            Module1.adw(left, right);
+        }
+    }
+}
+namespace MathWorks.MIDELOR.NET.Utility {
+    public class MWSparseMatrixUtil {
+        private unsafe mxArray_tag* m_pMXArray;
+        public unsafe MWSparseMatrixUtil(IntPtr mxSparse) {
+            m_pMXArray = (mxArray_tag*)mxSparse.ToPointer();
+        }
+        public unsafe IntPtr Get(int[] indices, [MarshalAs(UnmanagedType.U1)] bool realComponent) {
+            IntPtr result;
+            IntPtr intPtr;
+            IntPtr intPtr2;
+            IntPtr intPtr3;
+            IntPtr intPtr4;
+            IntPtr intPtr5;
+            switch (Module1.mxGetClassID_proxy(m_pMXArray) - 6) {
+            case 0:
+                intPtr = new IntPtr((void*)Module1.sx(m_pMXArray, indices, realComponent));
+                result = intPtr;
+                break;
+            case 1:
+                intPtr2 = new IntPtr((void*)Module1.sw(m_pMXArray, indices, realComponent));
+                result = intPtr2;
+                break;
+            case 2:
+case 7:
+                result = new IntPtr((void*)0);
+                break;
+            case 3:
+                intPtr3 = new IntPtr((void*)Module1.ss(m_pMXArray, indices, realComponent));
+                result = intPtr3;
+                break;
+            case 4:
+                intPtr4 = new IntPtr((void*)Module1.st(m_pMXArray, indices, realComponent));
+                result = intPtr4;
+                break;
+            case 5:
+                result = new IntPtr((void*)0);
+                break;
+            case 6:
+                intPtr5 = new IntPtr((void*)Module1.su(m_pMXArray, indices, realComponent));
+                result = intPtr5;
+                break;
+            case 8:
+                result = new IntPtr((void*)Module1.sv(m_pMXArray, indices, realComponent));
+                break;
+            default:
+                result = new IntPtr((void*)0);
+                break;
+            }
+            return result;
+        }
+        public unsafe IntPtr Get(int[] indices) {
+            if (Module1.mxIsLogical_proxy(m_pMXArray)) {
+                var intPtr = new IntPtr((void*)Module1.sr(m_pMXArray, indices, true));
+                return intPtr;
+            }
+            IntPtr intPtr3 = this.Get(indices, true);
+            if (!Module1.mxIsComplex_proxy(m_pMXArray)) {
+                return intPtr3;
+            }
+            mxArray_tag* pMXArray = (mxArray_tag*)intPtr3.ToPointer();
+            IntPtr intPtr4 = this.Get(indices, false);
+            void* pointer = intPtr4.ToPointer();
+            int num = Module1.mxGetClassID_proxy(pMXArray);
+            mxArray_tag* array = Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, num, 1);
+            void* data = Module1.mxGetData_proxy(pMXArray);
+            void* data2 = Module1.mxGetData_proxy((mxArray_tag*)pointer);
+            void* data3 = Module1.mxGetData_proxy(array);
+            void* imagData = Module1.mxGetImagData_proxy(array);
+            Module1.mxFree_proxy(data3);
+            Module1.mxFree_proxy(imagData);
+            Module1.mxSetData_proxy(array, data);
+            Module1.mxSetImagData_proxy(array, data2);
+            IntPtr result = new IntPtr((void*)array);
+            return result;
+        }
+        public unsafe void Set(int[] indices, [MarshalAs(UnmanagedType.U1)] bool realComponent, IntPtr pValueArray) {
+            int num = Module1.mxGetClassID_proxy(m_pMXArray);
+            void* data = Module1.mxGetData_proxy((mxArray_tag*)pValueArray.ToPointer());
+            switch (num - 6) {
+            case 0:
+                Module1.te(m_pMXArray, indices, realComponent, data);
+                break;
+            case 1:
+                Module1.td(m_pMXArray, indices, realComponent, data);
+                break;
+            case 2:
+case 7:
+                break;
+            case 3:
+                Module1.sz(m_pMXArray, indices, realComponent, data);
+                break;
+            case 4:
+                Module1.ta(m_pMXArray, indices, realComponent, data);
+                break;
+            case 5:
+                break;
+            case 6:
+                Module1.tb(m_pMXArray, indices, realComponent, data);
+                break;
+            case 8:
+                Module1.tc(m_pMXArray, indices, realComponent, data);
+                break;
+            }
+        }
+        public unsafe void Set(int[] indices, IntPtr pValueArray) {
+            mxArray_tag* ptr = (mxArray_tag*)pValueArray.ToPointer();
+            void* data = Module1.mxGetData_proxy(ptr);
+            if (Module1.mxIsLogical_proxy(m_pMXArray)) {
+                Module1.sy(m_pMXArray, indices, true, data);
+            } else {
+                var intPtr = new IntPtr((void*)ptr);
+                this.Set(indices, true, intPtr);
+                if (Module1.mxIsComplex_proxy(m_pMXArray) && Module1.mxIsComplex_proxy(ptr)) {
+                    int num = Module1.mxGetClassID_proxy(m_pMXArray);
+                    var pArray = Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, num, 0);
+                    var imagData = Module1.mxGetImagData_proxy(ptr);
+                    var data2 = Module1.mxGetData_proxy(pArray);
+                    Module1.mxFree_proxy(data2);
+                    Module1.mxSetData_proxy(pArray, imagData);
+                    var intPtr2 = new IntPtr((void*)pArray);
+                    this.Set(indices, false, intPtr2);
+                }
+            }
+        }
+        public unsafe Array ToArray([MarshalAs(UnmanagedType.U1)] bool real) {
+            switch (Module1.mxGetClassID_proxy(m_pMXArray) - 6) {
+            case 0:
+                Array result = Module1.tk(m_pMXArray, real);
+                return result;
+            case 1:
+                Array result2 = Module1.tj(m_pMXArray, real);
+                return result2;
+            case 2:
+case 7:
+                return null;
+            case 3:
+                Array result3 = Module1.tf(m_pMXArray, real);
+                return result3;
+            case 4:
+                Array result4 = Module1.tg(m_pMXArray, real);
+                return result4;
+            case 5:
+                return null;
+            case 6:
+                Array result5 = Module1.th(m_pMXArray, real);
+                return result5;
+            case 8:
+                Array result6 = Module1.ti(m_pMXArray, real);
+                return result6;
+            default:
+                return null;
+            }
+        }
+    }
+}
