@@ -278,6 +278,9 @@ internal struct _memory_context {
 internal struct _s__CatchableType {
     private int _data;
 }
+[NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
+internal struct mxArray_tag {
+}
 namespace Standard {
     [NativeCppClass, DebugInfoInPDB, MiscellaneousBits(64)]
     internal struct ThreeWayComparer {
@@ -452,5 +455,152 @@ case 7:
                 return null;
             }
         }
+    }
+}
+
+internal static unsafe class Module1 {
+    [DllImport("mclmcrrt")]
+    internal static extern int mxGetClassID_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static extern bool mxIsLogical_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static extern bool mxIsComplex_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    internal static extern mxArray_tag* mxCreateNumericMatrix_730_proxy(ulong m, ulong n, int classid, int complexity);
+    [DllImport("mclmcrrt")]
+    internal static extern void* mxGetData_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    internal static extern void* mxGetImagData_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    internal static extern void mxSetData_proxy(mxArray_tag* pa, void* data);
+    [DllImport("mclmcrrt")]
+    internal static extern void mxSetImagData_proxy(mxArray_tag* pa, void* data);
+    [DllImport("mclmcrrt")]
+    internal static extern void mxFree_proxy(void* ptr);
+    [DllImport("mclmcrrt")]
+    internal static extern ulong mxGetM_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    internal static extern ulong mxGetN_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    internal static extern ulong* mxGetIr_730_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    internal static extern ulong* mxGetJc_730_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    internal static extern ulong mxGetNzmax_730_proxy(mxArray_tag* pa);
+    [DllImport("mclmcrrt")]
+    internal static extern void mxSetNzmax_730_proxy(mxArray_tag* pa, ulong nzmax);
+
+    internal static void adx(AssignmentHelper* left, AssignmentHelper* right) {
+        *left = *right;
+    }
+    internal static void adw(SwapHelper* left, SwapHelper* right) {
+        SwapHelper temp = *left;
+        *left = *right;
+        *right = temp;
+    }
+
+    internal static mxArray_tag* sx(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<double>(pa, indices, realComponent); }
+    internal static mxArray_tag* sw(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<float>(pa, indices, realComponent); }
+    internal static mxArray_tag* ss(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<byte>(pa, indices, realComponent); }
+    internal static mxArray_tag* st(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<short>(pa, indices, realComponent); }
+    internal static mxArray_tag* su(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<int>(pa, indices, realComponent); }
+    internal static mxArray_tag* sv(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<long>(pa, indices, realComponent); }
+    internal static mxArray_tag* sr(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<bool>(pa, indices, realComponent); }
+
+    internal static void te(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<double>(pa, indices, realComponent, data); }
+    internal static void td(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<float>(pa, indices, realComponent, data); }
+    internal static void sz(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<byte>(pa, indices, realComponent, data); }
+    internal static void ta(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<short>(pa, indices, realComponent, data); }
+    internal static void tb(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<int>(pa, indices, realComponent, data); }
+    internal static void tc(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<long>(pa, indices, realComponent, data); }
+    internal static void sy(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<bool>(pa, indices, realComponent, data); }
+
+    internal static double[,] tk(mxArray_tag* pa, bool real) { return ToArray<double>(pa, real); }
+    internal static float[,] tj(mxArray_tag* pa, bool real) { return ToArray<float>(pa, real); }
+    internal static byte[,] tf(mxArray_tag* pa, bool real) { return ToArray<byte>(pa, real); }
+    internal static short[,] tg(mxArray_tag* pa, bool real) { return ToArray<short>(pa, real); }
+    internal static int[,] th(mxArray_tag* pa, bool real) { return ToArray<int>(pa, real); }
+    internal static long[,] ti(mxArray_tag* pa, bool real) { return ToArray<long>(pa, real); }
+
+    // Position of the element in ir and the data, in compressed columns; when it is not stored,
+    // the one's complement of the position where it belongs. Indices are 1-based: (row, column) or linear.
+    private static long Find(mxArray_tag* pa, int[] indices, out ulong row, out ulong column) {
+        if (indices.Length == 1) {
+            ulong m = mxGetM_proxy(pa);
+            row = (ulong)(indices[0] - 1) % m;
+            column = (ulong)(indices[0] - 1) / m;
+        } else {
+            row = (ulong)(indices[0] - 1);
+            column = (ulong)(indices[1] - 1);
+        }
+        ulong* ir = mxGetIr_730_proxy(pa);
+        ulong* jc = mxGetJc_730_proxy(pa);
+        ulong k = jc[column];
+        while (k < jc[column + 1] && ir[k] < row) {
+            k++;
+        }
+        return k < jc[column + 1] && ir[k] == row ? (long)k : ~(long)k;
+    }
+    private static mxArray_tag* GetElement<T>(mxArray_tag* pa, int[] indices, bool realComponent) where T : unmanaged {
+        mxArray_tag* result = mxCreateNumericMatrix_730_proxy(1ul, 1ul, mxGetClassID_proxy(pa), 0);
+        T* values = (T*)(realComponent ? mxGetData_proxy(pa) : mxGetImagData_proxy(pa));
+        long k = Find(pa, indices, out _, out _);
+        if (values != null && k >= 0) {
+            *(T*)mxGetData_proxy(result) = values[k];
+        }
+        return result;
+    }
+    private static void SetElement<T>(mxArray_tag* pa, int[] indices, bool realComponent, void* data) where T : unmanaged {
+        if (!realComponent && mxGetImagData_proxy(pa) == null) {
+            return;
+        }
+        long found = Find(pa, indices, out ulong row, out ulong column);
+        ulong k = (ulong)(found < 0 ? ~found : found);
+        if (found < 0) {
+            ulong n = mxGetN_proxy(pa);
+            ulong stored = mxGetJc_730_proxy(pa)[n];
+            if (stored == mxGetNzmax_730_proxy(pa)) {
+                mxSetNzmax_730_proxy(pa, stored + 1);
+            }
+            ulong* ir = mxGetIr_730_proxy(pa);
+            ulong* jc = mxGetJc_730_proxy(pa);
+            T* re = (T*)mxGetData_proxy(pa);
+            T* im = (T*)mxGetImagData_proxy(pa);
+            for (ulong i = stored; i > k; i--) {
+                ir[i] = ir[i - 1];
+                re[i] = re[i - 1];
+                if (im != null) {
+                    im[i] = im[i - 1];
+                }
+            }
+            ir[k] = row;
+            re[k] = default(T);
+            if (im != null) {
+                im[k] = default(T);
+            }
+            for (ulong c = column + 1; c <= n; c++) {
+                jc[c]++;
+            }
+        }
+        T* values = (T*)(realComponent ? mxGetData_proxy(pa) : mxGetImagData_proxy(pa));
+        values[k] = *(T*)data;
+    }
+    private static T[,] ToArray<T>(mxArray_tag* pa, bool real) where T : unmanaged {
+        ulong n = mxGetN_proxy(pa);
+        T[,] result = new T[mxGetM_proxy(pa), n];
+        T* values = (T*)(real ? mxGetData_proxy(pa) : mxGetImagData_proxy(pa));
+        if (values == null) {
+            return result;
+        }
+        ulong* ir = mxGetIr_730_proxy(pa);
+        ulong* jc = mxGetJc_730_proxy(pa);
+        for (ulong c = 0; c < n; c++) {
+            for (ulong k = jc[c]; k < jc[c + 1]; k++) {
+                result[ir[k], c] = values[k];
+            }
+        }
+        return result;
     }
 }
