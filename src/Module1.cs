@@ -560,12 +560,12 @@ internal static unsafe class Module1 {
         ulong k = (ulong)(found < 0 ? ~found : found);
         if (found < 0) {
             ulong n = mxGetN_proxy(pa);
-            ulong stored = mxGetJc_730_proxy(pa)[n];
+            ulong* jc = mxGetJc_730_proxy(pa);
+            ulong stored = jc[n];
             if (stored == mxGetNzmax_730_proxy(pa)) {
                 mxSetNzmax_730_proxy(pa, stored + 1);
             }
             ulong* ir = mxGetIr_730_proxy(pa);
-            ulong* jc = mxGetJc_730_proxy(pa);
             T* re = (T*)mxGetData_proxy(pa);
             T* im = (T*)mxGetImagData_proxy(pa);
             for (ulong i = stored; i > k; i--) {

@@ -3,7 +3,6 @@
    Sparse matrices are kept in compressed columns: jc has n+1 entries; ir and the data hold
    the stored elements, column by column; nzmax is the room allocated. Memory comes from malloc. */
 #include <stdlib.h>
-#include <string.h>
 #include <stdint.h>
 
 typedef struct mxArray_tag {
