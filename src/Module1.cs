@@ -423,6 +423,9 @@ case 7:
                     Module1.mxSetData_proxy(pArray, imagData);
                     var intPtr2 = new IntPtr((void*)pArray);
                     this.Set(indices, false, intPtr2);
+                } else if (Module1.mxIsComplex_proxy(m_pMXArray)) {
+                    var intPtr3 = new IntPtr((void*)Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, Module1.mxGetClassID_proxy(m_pMXArray), 0));
+                    this.Set(indices, false, intPtr3);
                 }
             }
         }

@@ -70,6 +70,8 @@ public unsafe class MWSparseMatrixUtilTests {
         matrix.Set(new[] { 1, 1 }, false, Scalar(5));
         Assert.Equal(new double[,] { { 0, 0 }, { 0, 1 } }, matrix.ToArray(true));
         Assert.Equal(new double[,] { { 5, 0 }, { 0, 2 } }, matrix.ToArray(false));
+        matrix.Set(new[] { 2, 2 }, Scalar(3));
+        Assert.Equal(new double[,] { { 5, 0 }, { 0, 0 } }, matrix.ToArray(false));
     }
 
     [Fact]
