@@ -14,7 +14,7 @@ namespace Standard {
     internal struct AssignmentHelper {
         [SpecialName]
         public static unsafe void Assign(AssignmentHelper* left, AssignmentHelper* right) {
-            Module1.adx(left, right);
+            Module1.Assign(left, right);
         }
     }
 }
@@ -298,7 +298,7 @@ namespace Standard {
     internal struct SwapHelper {
         [SpecialName]
         public static unsafe void Swap(SwapHelper* left, SwapHelper* right) {
-            Module1.adw(left, right);
+            Module1.Swap(left, right);
         }
     }
 }
@@ -317,11 +317,11 @@ namespace MathWorks.MIDELOR.NET.Utility {
             IntPtr intPtr5;
             switch (Module1.mxGetClassID_proxy(m_pMXArray) - 6) {
             case 0:
-                intPtr = new IntPtr((void*)Module1.sx(m_pMXArray, indices, realComponent));
+                intPtr = new IntPtr((void*)Module1.GetDoubleElement(m_pMXArray, indices, realComponent));
                 result = intPtr;
                 break;
             case 1:
-                intPtr2 = new IntPtr((void*)Module1.sw(m_pMXArray, indices, realComponent));
+                intPtr2 = new IntPtr((void*)Module1.GetSingleElement(m_pMXArray, indices, realComponent));
                 result = intPtr2;
                 break;
             case 2:
@@ -329,22 +329,22 @@ case 7:
                 result = new IntPtr((void*)0);
                 break;
             case 3:
-                intPtr3 = new IntPtr((void*)Module1.ss(m_pMXArray, indices, realComponent));
+                intPtr3 = new IntPtr((void*)Module1.GetUInt8Element(m_pMXArray, indices, realComponent));
                 result = intPtr3;
                 break;
             case 4:
-                intPtr4 = new IntPtr((void*)Module1.st(m_pMXArray, indices, realComponent));
+                intPtr4 = new IntPtr((void*)Module1.GetInt16Element(m_pMXArray, indices, realComponent));
                 result = intPtr4;
                 break;
             case 5:
                 result = new IntPtr((void*)0);
                 break;
             case 6:
-                intPtr5 = new IntPtr((void*)Module1.su(m_pMXArray, indices, realComponent));
+                intPtr5 = new IntPtr((void*)Module1.GetInt32Element(m_pMXArray, indices, realComponent));
                 result = intPtr5;
                 break;
             case 8:
-                result = new IntPtr((void*)Module1.sv(m_pMXArray, indices, realComponent));
+                result = new IntPtr((void*)Module1.GetInt64Element(m_pMXArray, indices, realComponent));
                 break;
             default:
                 result = new IntPtr((void*)0);
@@ -354,7 +354,7 @@ case 7:
         }
         public unsafe IntPtr Get(int[] indices) {
             if (Module1.mxIsLogical_proxy(m_pMXArray)) {
-                var intPtr = new IntPtr((void*)Module1.sr(m_pMXArray, indices, true));
+                var intPtr = new IntPtr((void*)Module1.GetLogicalElement(m_pMXArray, indices, true));
                 return intPtr;
             }
             IntPtr intPtr3 = this.Get(indices, true);
@@ -382,27 +382,27 @@ case 7:
             void* data = Module1.mxGetData_proxy((mxArray_tag*)pValueArray.ToPointer());
             switch (num - 6) {
             case 0:
-                Module1.te(m_pMXArray, indices, realComponent, data);
+                Module1.SetDoubleElement(m_pMXArray, indices, realComponent, data);
                 break;
             case 1:
-                Module1.td(m_pMXArray, indices, realComponent, data);
+                Module1.SetSingleElement(m_pMXArray, indices, realComponent, data);
                 break;
             case 2:
 case 7:
                 break;
             case 3:
-                Module1.sz(m_pMXArray, indices, realComponent, data);
+                Module1.SetUInt8Element(m_pMXArray, indices, realComponent, data);
                 break;
             case 4:
-                Module1.ta(m_pMXArray, indices, realComponent, data);
+                Module1.SetInt16Element(m_pMXArray, indices, realComponent, data);
                 break;
             case 5:
                 break;
             case 6:
-                Module1.tb(m_pMXArray, indices, realComponent, data);
+                Module1.SetInt32Element(m_pMXArray, indices, realComponent, data);
                 break;
             case 8:
-                Module1.tc(m_pMXArray, indices, realComponent, data);
+                Module1.SetInt64Element(m_pMXArray, indices, realComponent, data);
                 break;
             }
         }
@@ -410,7 +410,7 @@ case 7:
             mxArray_tag* ptr = (mxArray_tag*)pValueArray.ToPointer();
             void* data = Module1.mxGetData_proxy(ptr);
             if (Module1.mxIsLogical_proxy(m_pMXArray)) {
-                Module1.sy(m_pMXArray, indices, true, data);
+                Module1.SetLogicalElement(m_pMXArray, indices, true, data);
             } else {
                 var intPtr = new IntPtr((void*)ptr);
                 this.Set(indices, true, intPtr);
@@ -432,27 +432,27 @@ case 7:
         public unsafe Array ToArray([MarshalAs(UnmanagedType.U1)] bool real) {
             switch (Module1.mxGetClassID_proxy(m_pMXArray) - 6) {
             case 0:
-                Array result = Module1.tk(m_pMXArray, real);
+                Array result = Module1.ToDoubleArray(m_pMXArray, real);
                 return result;
             case 1:
-                Array result2 = Module1.tj(m_pMXArray, real);
+                Array result2 = Module1.ToSingleArray(m_pMXArray, real);
                 return result2;
             case 2:
 case 7:
                 return null;
             case 3:
-                Array result3 = Module1.tf(m_pMXArray, real);
+                Array result3 = Module1.ToUInt8Array(m_pMXArray, real);
                 return result3;
             case 4:
-                Array result4 = Module1.tg(m_pMXArray, real);
+                Array result4 = Module1.ToInt16Array(m_pMXArray, real);
                 return result4;
             case 5:
                 return null;
             case 6:
-                Array result5 = Module1.th(m_pMXArray, real);
+                Array result5 = Module1.ToInt32Array(m_pMXArray, real);
                 return result5;
             case 8:
-                Array result6 = Module1.ti(m_pMXArray, real);
+                Array result6 = Module1.ToInt64Array(m_pMXArray, real);
                 return result6;
             default:
                 return null;
@@ -495,37 +495,37 @@ internal static unsafe class Module1 {
     [DllImport("mclmcrrt")]
     internal static extern void mxSetNzmax_730_proxy(mxArray_tag* pa, ulong nzmax);
 
-    internal static void adx(AssignmentHelper* left, AssignmentHelper* right) {
+    internal static void Assign(AssignmentHelper* left, AssignmentHelper* right) {
         *left = *right;
     }
-    internal static void adw(SwapHelper* left, SwapHelper* right) {
+    internal static void Swap(SwapHelper* left, SwapHelper* right) {
         SwapHelper temp = *left;
         *left = *right;
         *right = temp;
     }
 
-    internal static mxArray_tag* sx(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<double>(pa, indices, realComponent); }
-    internal static mxArray_tag* sw(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<float>(pa, indices, realComponent); }
-    internal static mxArray_tag* ss(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<byte>(pa, indices, realComponent); }
-    internal static mxArray_tag* st(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<short>(pa, indices, realComponent); }
-    internal static mxArray_tag* su(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<int>(pa, indices, realComponent); }
-    internal static mxArray_tag* sv(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<long>(pa, indices, realComponent); }
-    internal static mxArray_tag* sr(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<bool>(pa, indices, realComponent); }
+    internal static mxArray_tag* GetDoubleElement(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<double>(pa, indices, realComponent); }
+    internal static mxArray_tag* GetSingleElement(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<float>(pa, indices, realComponent); }
+    internal static mxArray_tag* GetUInt8Element(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<byte>(pa, indices, realComponent); }
+    internal static mxArray_tag* GetInt16Element(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<short>(pa, indices, realComponent); }
+    internal static mxArray_tag* GetInt32Element(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<int>(pa, indices, realComponent); }
+    internal static mxArray_tag* GetInt64Element(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<long>(pa, indices, realComponent); }
+    internal static mxArray_tag* GetLogicalElement(mxArray_tag* pa, int[] indices, bool realComponent) { return GetElement<bool>(pa, indices, realComponent); }
 
-    internal static void te(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<double>(pa, indices, realComponent, data); }
-    internal static void td(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<float>(pa, indices, realComponent, data); }
-    internal static void sz(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<byte>(pa, indices, realComponent, data); }
-    internal static void ta(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<short>(pa, indices, realComponent, data); }
-    internal static void tb(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<int>(pa, indices, realComponent, data); }
-    internal static void tc(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<long>(pa, indices, realComponent, data); }
-    internal static void sy(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<bool>(pa, indices, realComponent, data); }
+    internal static void SetDoubleElement(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<double>(pa, indices, realComponent, data); }
+    internal static void SetSingleElement(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<float>(pa, indices, realComponent, data); }
+    internal static void SetUInt8Element(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<byte>(pa, indices, realComponent, data); }
+    internal static void SetInt16Element(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<short>(pa, indices, realComponent, data); }
+    internal static void SetInt32Element(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<int>(pa, indices, realComponent, data); }
+    internal static void SetInt64Element(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<long>(pa, indices, realComponent, data); }
+    internal static void SetLogicalElement(mxArray_tag* pa, int[] indices, bool realComponent, void* data) { SetElement<bool>(pa, indices, realComponent, data); }
 
-    internal static double[,] tk(mxArray_tag* pa, bool real) { return ToArray<double>(pa, real); }
-    internal static float[,] tj(mxArray_tag* pa, bool real) { return ToArray<float>(pa, real); }
-    internal static byte[,] tf(mxArray_tag* pa, bool real) { return ToArray<byte>(pa, real); }
-    internal static short[,] tg(mxArray_tag* pa, bool real) { return ToArray<short>(pa, real); }
-    internal static int[,] th(mxArray_tag* pa, bool real) { return ToArray<int>(pa, real); }
-    internal static long[,] ti(mxArray_tag* pa, bool real) { return ToArray<long>(pa, real); }
+    internal static double[,] ToDoubleArray(mxArray_tag* pa, bool real) { return ToArray<double>(pa, real); }
+    internal static float[,] ToSingleArray(mxArray_tag* pa, bool real) { return ToArray<float>(pa, real); }
+    internal static byte[,] ToUInt8Array(mxArray_tag* pa, bool real) { return ToArray<byte>(pa, real); }
+    internal static short[,] ToInt16Array(mxArray_tag* pa, bool real) { return ToArray<short>(pa, real); }
+    internal static int[,] ToInt32Array(mxArray_tag* pa, bool real) { return ToArray<int>(pa, real); }
+    internal static long[,] ToInt64Array(mxArray_tag* pa, bool real) { return ToArray<long>(pa, real); }
 
     // Position of the element in ir and the data, in compressed columns; when it is not stored,
     // the one's complement of the position where it belongs. Indices are 1-based: (row, column) or linear.
