@@ -310,41 +310,31 @@ namespace MathWorks.MIDELOR.NET.Utility {
         }
         public unsafe IntPtr Get(int[] indices, [MarshalAs(UnmanagedType.U1)] bool realComponent) {
             IntPtr result;
-            IntPtr intPtr;
-            IntPtr intPtr2;
-            IntPtr intPtr3;
-            IntPtr intPtr4;
-            IntPtr intPtr5;
             switch (Module1.mxGetClassID_proxy(m_pMXArray) - 6) {
             case 0:
-                intPtr = new IntPtr((void*)Module1.GetDoubleElement(m_pMXArray, indices, realComponent));
-                result = intPtr;
+                result = new IntPtr(Module1.GetDoubleElement(m_pMXArray, indices, realComponent));
                 break;
             case 1:
-                intPtr2 = new IntPtr((void*)Module1.GetSingleElement(m_pMXArray, indices, realComponent));
-                result = intPtr2;
+                result = new IntPtr(Module1.GetSingleElement(m_pMXArray, indices, realComponent));
                 break;
             case 2:
 case 7:
                 result = new IntPtr((void*)0);
                 break;
             case 3:
-                intPtr3 = new IntPtr((void*)Module1.GetUInt8Element(m_pMXArray, indices, realComponent));
-                result = intPtr3;
+                result = new IntPtr(Module1.GetUInt8Element(m_pMXArray, indices, realComponent));
                 break;
             case 4:
-                intPtr4 = new IntPtr((void*)Module1.GetInt16Element(m_pMXArray, indices, realComponent));
-                result = intPtr4;
+                result = new IntPtr(Module1.GetInt16Element(m_pMXArray, indices, realComponent));
                 break;
             case 5:
                 result = new IntPtr((void*)0);
                 break;
             case 6:
-                intPtr5 = new IntPtr((void*)Module1.GetInt32Element(m_pMXArray, indices, realComponent));
-                result = intPtr5;
+                result = new IntPtr(Module1.GetInt32Element(m_pMXArray, indices, realComponent));
                 break;
             case 8:
-                result = new IntPtr((void*)Module1.GetInt64Element(m_pMXArray, indices, realComponent));
+                result = new IntPtr(Module1.GetInt64Element(m_pMXArray, indices, realComponent));
                 break;
             default:
                 result = new IntPtr((void*)0);
@@ -432,28 +422,22 @@ case 7:
         public unsafe Array ToArray([MarshalAs(UnmanagedType.U1)] bool real) {
             switch (Module1.mxGetClassID_proxy(m_pMXArray) - 6) {
             case 0:
-                Array result = Module1.ToDoubleArray(m_pMXArray, real);
-                return result;
+                return Module1.ToDoubleArray(m_pMXArray, real);
             case 1:
-                Array result2 = Module1.ToSingleArray(m_pMXArray, real);
-                return result2;
+                return Module1.ToSingleArray(m_pMXArray, real);
             case 2:
 case 7:
                 return null;
             case 3:
-                Array result3 = Module1.ToUInt8Array(m_pMXArray, real);
-                return result3;
+                return Module1.ToUInt8Array(m_pMXArray, real);
             case 4:
-                Array result4 = Module1.ToInt16Array(m_pMXArray, real);
-                return result4;
+                return Module1.ToInt16Array(m_pMXArray, real);
             case 5:
                 return null;
             case 6:
-                Array result5 = Module1.ToInt32Array(m_pMXArray, real);
-                return result5;
+                return Module1.ToInt32Array(m_pMXArray, real);
             case 8:
-                Array result6 = Module1.ToInt64Array(m_pMXArray, real);
-                return result6;
+                return Module1.ToInt64Array(m_pMXArray, real);
             default:
                 return null;
             }
