@@ -344,33 +344,30 @@ case 7:
         }
         public unsafe IntPtr Get(int[] indices) {
             if (Module1.mxIsLogical_proxy(m_pMXArray)) {
-                var intPtr = new IntPtr((void*)Module1.GetLogicalElement(m_pMXArray, indices, true));
-                return intPtr;
+                return new IntPtr(Module1.GetLogicalElement(m_pMXArray, indices, true));
             }
-            IntPtr intPtr3 = this.Get(indices, true);
+            IntPtr realPart = this.Get(indices, true);
             if (!Module1.mxIsComplex_proxy(m_pMXArray)) {
-                return intPtr3;
+                return realPart;
             }
-            mxArray_tag* pMXArray = (mxArray_tag*)intPtr3.ToPointer();
-            IntPtr intPtr4 = this.Get(indices, false);
-            void* pointer = intPtr4.ToPointer();
-            int num = Module1.mxGetClassID_proxy(pMXArray);
-            mxArray_tag* array = Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, num, 1);
-            void* data = Module1.mxGetData_proxy(pMXArray);
-            void* data2 = Module1.mxGetData_proxy((mxArray_tag*)pointer);
-            void* data3 = Module1.mxGetData_proxy(array);
+            mxArray_tag* pRealPart = (mxArray_tag*)realPart.ToPointer();
+            mxArray_tag* pImagPart = (mxArray_tag*)this.Get(indices, false).ToPointer();
+            int classId = Module1.mxGetClassID_proxy(pRealPart);
+            mxArray_tag* array = Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, classId, 1);
+            void* data = Module1.mxGetData_proxy(pRealPart);
+            void* imagPartData = Module1.mxGetData_proxy(pImagPart);
+            void* arrayData = Module1.mxGetData_proxy(array);
             void* imagData = Module1.mxGetImagData_proxy(array);
-            Module1.mxFree_proxy(data3);
+            Module1.mxFree_proxy(arrayData);
             Module1.mxFree_proxy(imagData);
             Module1.mxSetData_proxy(array, data);
-            Module1.mxSetImagData_proxy(array, data2);
-            IntPtr result = new IntPtr((void*)array);
-            return result;
+            Module1.mxSetImagData_proxy(array, imagPartData);
+            return new IntPtr(array);
         }
         public unsafe void Set(int[] indices, [MarshalAs(UnmanagedType.U1)] bool realComponent, IntPtr pValueArray) {
-            int num = Module1.mxGetClassID_proxy(m_pMXArray);
+            int classId = Module1.mxGetClassID_proxy(m_pMXArray);
             void* data = Module1.mxGetData_proxy((mxArray_tag*)pValueArray.ToPointer());
-            switch (num - 6) {
+            switch (classId - 6) {
             case 0:
                 Module1.SetDoubleElement(m_pMXArray, indices, realComponent, data);
                 break;
@@ -402,20 +399,18 @@ case 7:
             if (Module1.mxIsLogical_proxy(m_pMXArray)) {
                 Module1.SetLogicalElement(m_pMXArray, indices, true, data);
             } else {
-                var intPtr = new IntPtr((void*)ptr);
-                this.Set(indices, true, intPtr);
+                this.Set(indices, true, pValueArray);
                 if (Module1.mxIsComplex_proxy(m_pMXArray) && Module1.mxIsComplex_proxy(ptr)) {
-                    int num = Module1.mxGetClassID_proxy(m_pMXArray);
-                    var pArray = Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, num, 0);
+                    int classId = Module1.mxGetClassID_proxy(m_pMXArray);
+                    var pArray = Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, classId, 0);
                     var imagData = Module1.mxGetImagData_proxy(ptr);
-                    var data2 = Module1.mxGetData_proxy(pArray);
-                    Module1.mxFree_proxy(data2);
+                    var arrayData = Module1.mxGetData_proxy(pArray);
+                    Module1.mxFree_proxy(arrayData);
                     Module1.mxSetData_proxy(pArray, imagData);
-                    var intPtr2 = new IntPtr((void*)pArray);
-                    this.Set(indices, false, intPtr2);
+                    this.Set(indices, false, new IntPtr(pArray));
                 } else if (Module1.mxIsComplex_proxy(m_pMXArray)) {
-                    var intPtr3 = new IntPtr((void*)Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, Module1.mxGetClassID_proxy(m_pMXArray), 0));
-                    this.Set(indices, false, intPtr3);
+                    var pZero = Module1.mxCreateNumericMatrix_730_proxy(1ul, 1ul, Module1.mxGetClassID_proxy(m_pMXArray), 0);
+                    this.Set(indices, false, new IntPtr(pZero));
                 }
             }
         }
