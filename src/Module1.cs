@@ -319,7 +319,7 @@ namespace MathWorks.MIDELOR.NET.Utility {
                 break;
             case 2:
 case 7:
-                result = new IntPtr((void*)0);
+                result = IntPtr.Zero;
                 break;
             case 3:
                 result = new IntPtr(Module1.GetUInt8Element(m_pMXArray, indices, realComponent));
@@ -328,7 +328,7 @@ case 7:
                 result = new IntPtr(Module1.GetInt16Element(m_pMXArray, indices, realComponent));
                 break;
             case 5:
-                result = new IntPtr((void*)0);
+                result = IntPtr.Zero;
                 break;
             case 6:
                 result = new IntPtr(Module1.GetInt32Element(m_pMXArray, indices, realComponent));
@@ -337,7 +337,7 @@ case 7:
                 result = new IntPtr(Module1.GetInt64Element(m_pMXArray, indices, realComponent));
                 break;
             default:
-                result = new IntPtr((void*)0);
+                result = IntPtr.Zero;
                 break;
             }
             return result;
